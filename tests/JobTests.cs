@@ -43,6 +43,11 @@ public class JobTests
 		return ((Text)host.scene [name]).text;
 	}
 
+	bool PopupShown ()
+	{
+		return host.scene.Values.OfType<GameObject> ().Any (o => o.activeSelf && (o.name.EndsWith ("Bg") || o.name.StartsWith ("cost")));
+	}
+
 	string[] ShownCargo ()
 	{
 		return cargo.Where (Shown).ToArray ();
@@ -281,7 +286,7 @@ public class JobTests
 		Assert.Equal ("100", Text ("coins"));
 		Assert.Equal (0, PlayerPrefs.GetInt (flag));
 		Assert.True (Shown (lockName));
-		Assert.DoesNotContain (host.scene.Values.OfType<GameObject> (), o => o.activeSelf && (o.name.EndsWith ("Bg") || o.name.StartsWith ("cost")));
+		Assert.False (PopupShown ());
 	}
 
 	[Theory]
@@ -296,7 +301,7 @@ public class JobTests
 		host.Run ("click " + rich);
 		Assert.True (Shown ("GetFreeCoinsBg") && Shown ("DoNotEnoughCoinsUnLockBg") && Shown ("EnoughCoinsUnLockBg") && Shown (firstBadge) && Shown (secondBadge));
 		host.Run ("click Cross");
-		Assert.DoesNotContain (host.scene.Values.OfType<GameObject> (), o => o.activeSelf && (o.name.EndsWith ("Bg") || o.name.StartsWith ("cost")));
+		Assert.False (PopupShown ());
 	}
 
 	[Theory]
