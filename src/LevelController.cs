@@ -97,8 +97,7 @@ public class LevelController : MonoBehaviour
 		if (PlayerPrefs.GetInt ("OpenLevels") == 0) {
 			PlayerPrefs.SetInt ("OpenLevels", 1);
 		} else if (PlayerPrefs.GetInt ("OpenLevels") == 20) {
-			int temp = UnityEngine.Random.Range (9, 19);
-			PlayerPrefs.SetInt ("OpenLevels", temp);
+			PlayerPrefs.SetInt ("OpenLevels", UnityEngine.Random.Range (9, 19));
 		}
 
 
