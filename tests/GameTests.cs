@@ -7,15 +7,15 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/jobs.md, then the rules the jobs rest on. The example's host builds
+/// One test for each thing the game does, then the rules those rest on. The example's host builds
 /// the scenes, and the scripts run as it runs them: buttons, keys, frames and trigger entries.
 /// </summary>
-public class JobTests
+public class GameTests
 {
 	static readonly string[] cargo = (from set in new[] { "straws", "farmCarts", "strawBaleSquare", "gate" } from copy in new[] { "", "1", "2" } select set + copy).ToArray ();
 	Host host;
 
-	public JobTests ()
+	public GameTests ()
 	{
 		PlayerPrefs.DeleteAll ();
 		CustomController.isTrailerActive = false;
